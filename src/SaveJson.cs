@@ -1,0 +1,38 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using LitJson;
+using UnityEngine.UI;
+using UnityEngine.Events;
+
+public class SaveJson : MonoBehaviour
+    {
+        WWWForm wwwForm;
+        string url = "http://adservice.example/prank_adservice/updatedownloadcount.php";
+        string jsonmy;
+        IEnumerator Start()
+            {
+                if (PlayerPrefs.GetString("instaled1") == "true")
+                {
+                    Debug.Log("Already installed");
+                }
+                else
+                {
+                    wwwForm = new WWWForm();
+                    wwwForm.AddField("packagename", "com.stringart.linepuzzle2");
+            
+                        WWW www = new WWW(url, wwwForm);
+                        yield return www;
+            
+                                jsonmy = www.text.ToString();
+                                Debug.Log(jsonmy);
+                                Debug.Log("Count++");
+                                PlayerPrefs.SetString("instaled1", "true");
+                        }
+            }
+            
+                private void Update()
+                    {
+                    
+                        }
+    }
