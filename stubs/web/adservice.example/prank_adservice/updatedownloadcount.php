@@ -1,0 +1,1 @@
+{"status": "ok", "count": 1}
