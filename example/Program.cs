@@ -70,12 +70,15 @@ public class Program
 		}
 		else if (words[0] == "mouse")
 		{
-			Input.mouseButtonDown = int.Parse(words[1]);
-			foreach (MonoBehaviour script in scripts)
+			Input.mouseButton = int.Parse(words[1]);
+			for (int frame = 0; frame < int.Parse(words[2]); frame++)
 			{
-				Send(script, "Update");
+				foreach (MonoBehaviour script in scripts)
+				{
+					Send(script, "Update");
+				}
 			}
-			Input.mouseButtonDown = -1;
+			Input.mouseButton = -1;
 			Console.WriteLine("Container y " + mainContainer.transform.position.y);
 		}
 	}

@@ -128,11 +128,11 @@ public class Jsonstring : MonoBehaviour
 
     void Update ()
     {
-            if (Input.GetMouseButtonDown (2))
+            if (Input.GetMouseButton (2))
 		{
 				mainContainer.transform.position = Vector2.MoveTowards (mainContainer.transform.position, new Vector3 (mainContainer.transform.position.x, 657, 0), 10 * Time.deltaTime);
 		}
-		if (Input.GetMouseButtonDown (0))
+		if (Input.GetMouseButton (0))
 		{ 
 				mainContainer.transform.position = Vector2.MoveTowards (mainContainer.transform.position, new Vector3 (mainContainer.transform.position.x, 0, 0), 10 * Time.deltaTime);
         }

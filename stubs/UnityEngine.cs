@@ -184,9 +184,9 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		// The mouse button that the host has marked down for this frame, -1 for none.
-		public static int mouseButtonDown = -1;
-		public static bool GetMouseButtonDown(int button) => button == mouseButtonDown;
+		// The mouse button that the host holds down, -1 for none.
+		public static int mouseButton = -1;
+		public static bool GetMouseButton(int button) => button == mouseButton;
 	}
 
 	// Kept in a file in the working folder, to last from one run to the next; a key's last line holds its value.

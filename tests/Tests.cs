@@ -62,8 +62,8 @@ public class Tests
 	[Fact]
 	public void MouseButtonsMoveTheList()
 	{
-		Assert.Equal($"Container y {10f / 60}\n", Run("mouse 2"));
-		Assert.Equal("Container y 0\n", Run("mouse 0"));
+		Assert.Equal("Container y 10\n", Run("mouse 2 60"));
+		Assert.Equal("Container y 0\n", Run("mouse 0 60"));
 	}
 
 	[Fact]
