@@ -26,8 +26,11 @@ public class SaveJson : MonoBehaviour
             
                                 jsonmy = www.text.ToString();
                                 Debug.Log(jsonmy);
-                                Debug.Log("Count++");
-                                PlayerPrefs.SetString("instaled1", "true");
+                                if (string.IsNullOrEmpty(www.error))
+                                {
+                                    Debug.Log("Count++");
+                                    PlayerPrefs.SetString("instaled1", "true");
+                                }
                         }
             }
             

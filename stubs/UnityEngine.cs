@@ -204,11 +204,12 @@ namespace UnityEngine
 		public override string ToString() => string.Join("&", fields);
 	}
 
-	// A URL answers with the file stubs/web/HOST/PATH beside the program; with no such file, text stays empty.
+	// A URL answers with the file stubs/web/HOST/PATH beside the program; with no such file, text stays empty and error is set.
 	public class WWW
 	{
 		public string text = "";
 		byte[] bytes;
+		public string error => bytes == null ? "Not Found" : null;
 
 		public WWW(string url) : this(url, null)
 		{
@@ -235,6 +236,8 @@ namespace UnityEngine
 			texture.width = BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(16));
 			texture.height = BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(20));
 		}
+
+		public void Dispose() => bytes = null;
 	}
 }
 
