@@ -108,6 +108,7 @@ public class Jsonstring : MonoBehaviour
                                     www2.LoadImageIntoTexture(tex2);
                                     mainContainer.transform.GetChild(0).transform.GetChild(i).transform.GetChild(2).GetComponent<Image>().sprite = Sprite.Create(tex2, new Rect(0, 0, tex2.width, tex2.height), Vector2.one / 2);
                                 }
+                                www2.Dispose();
 
             }
         }
