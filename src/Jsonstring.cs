@@ -39,7 +39,7 @@ public class Jsonstring : MonoBehaviour
         WWW www = new WWW(url,wwwForm);
         yield return www;
             
-                jsonmy = www.text.ToString();
+                jsonmy = www.text;
 
         if (!string.IsNullOrEmpty(jsonmy))
         {

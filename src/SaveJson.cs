@@ -24,7 +24,7 @@ public class SaveJson : MonoBehaviour
                         WWW www = new WWW(url, wwwForm);
                         yield return www;
             
-                                jsonmy = www.text.ToString();
+                                jsonmy = www.text;
                                 Debug.Log(jsonmy);
                                 if (string.IsNullOrEmpty(www.error))
                                 {
