@@ -102,8 +102,7 @@ public class Jsonstring : MonoBehaviour
                                 }
                                 else
                                 {
-                                    Texture2D tex2; 
-                                    tex2 = new Texture2D(1, 1);
+                                    Texture2D tex2 = new Texture2D(1, 1);
                                     
                                     www2.LoadImageIntoTexture(tex2);
                                     mainContainer.transform.GetChild(0).transform.GetChild(i).transform.GetChild(2).GetComponent<Image>().sprite = Sprite.Create(tex2, new Rect(0, 0, tex2.width, tex2.height), Vector2.one / 2);
